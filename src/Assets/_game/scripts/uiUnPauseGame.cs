@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class uiUnpauseAnim : MonoBehaviour {
+
+    void uiUnPauseGame(){
+        UI.uiScript.unPauseGame();
+    }
+
+}
