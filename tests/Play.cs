@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// drives the host the way a player types, with the random draws fixed
+static class Play
+{
+	public static void Boot(int seed = 1, params string[] prefs)
+	{
+		var file = Path.GetTempFileName();
+		File.WriteAllLines(file, prefs);
+		Host.Boot(file, Path.Combine(Path.GetTempPath(), "cloud-" + Guid.NewGuid()));
+		UnityEngine.Random.InitState(seed);
+	}
+
+	public static string Do(params string[] commands) => string.Join("\n", commands.Select(Host.Do));
+
+	// through the loading screen into the game, the tutorial closed when it shows
+	public static void ToGame(int seed = 1, params string[] prefs)
+	{
+		Boot(seed, prefs);
+		Do("click playButton", "frames 60");
+		Do("click tutorialClose1");
+	}
+
+	public static GameObject Find(string name) => Engine.loadedScenes.Any() ? GameObject.Find(name) : null;
+	public static UI UIS => UI.uiScript;
+	public static sheepController Sheep => sheepController.sheepControllerScript;
+
+	// runs frames until the condition holds, at most max
+	public static bool Until(Func<bool> done, int max = 3000)
+	{
+		for (int i = 0; i < max; i++) { if (done()) return true; Host.Frames(1); }
+		return done();
+	}
+}
