@@ -25,7 +25,7 @@ static class GameScene
 		sheep.tag = "Player";
 		var SC = sheep.Add<sheepController>();
 		sheep.Add<CharacterController>();
-		sheep.Anim(("sliding", 0.6f, "slideEnd"), ("aerialJumping", 0.5f, "middleAerialJump"), ("aerialJumping", 1.0f, "endAerialJump"));
+		sheep.Anim(("sliding", 0.6f, "slideEnd"), ("aerialJumping", 0.15f, "middleAerialJump"), ("aerialJumping", 0.4f, "endAerialJump"));
 		var sheepMesh = Obj("sheep", sheep);
 		sheepMesh.Add<SkinnedMeshRenderer>(r => { r.sharedMesh = Mesh("sheep"); r.sharedMaterial = new Material("white"); });
 		var sheepObjects = Obj("sheepObjects", sheep);

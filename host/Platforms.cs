@@ -21,6 +21,15 @@ static class Platforms
 		typeof(Platforms).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { platform });
 	};
 
+	static readonly float[] Lanes = { -1.5f, 0f, 1.5f };
+
+	static waterTrigger Water(string name, GameObject p, float x, float z)
+	{
+		var go = Obj(name, p, x, 0, z);
+		go.Add<BoxCollider>();
+		return go.Add<waterTrigger>();
+	}
+
 	static Material[] Seasons(string piece) => new[] { new Material(piece + "_winter"), new Material(piece + "_fall"), new Material(piece + "_summer") };
 
 	static void Ground(GameObject p, float z = 0)
@@ -150,7 +159,13 @@ static class Platforms
 	static void water_1(GameObject p)
 	{
 		Obj("dock", p, 0, 0, -12).Model("dock");
-		Obj("splashZone", p, 0, 0, -2).Add<BoxCollider>().gameObject.Add<sheepWaterSplash>();
+		foreach (var x in Lanes)
+		{
+			Water("dockEnd", p, x, -7).dockEnd = true;
+			var entry = Water("waterEntry", p, x, 0);
+			entry.enterWater = true;
+			entry.gameObject.Add<sheepWaterSplash>();
+		}
 		Obj("floatingToob", p, 3, 0, 0).Model("toob").Add<innertubeStatic>();
 		Obj("frogSpot", p, -1.5f, 0, 6).Add<poolGenFrog>(f => { f.frogOnLilypad = true; f.randomRotateFrog = true; });
 		Obj("frogSpot", p, 3, 0, 12).Add<poolGenFrog>(f => f.randomRotateFrog = true);
@@ -171,6 +186,7 @@ static class Platforms
 
 	static void river_end_1(GameObject p)
 	{
+		foreach (var x in Lanes) Water("riverBank", p, x, -16).leaveWater = true;
 		Ground(p, 9);
 		var m = Seasons("cliff");
 		var bank = Obj("bank", p, 4, 0, 0).Model("rock");

@@ -1,0 +1,49 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+// J11 water and the dock
+public class WaterTests
+{
+	[Fact]
+	public void DockJumpIsAerialAndTheRiverIsRiddenOnTheInnertube()
+	{
+		Boot(2);
+		Do("click playButton");
+		Assert.True(Until(() => platformManager.platformManagerScript, 60));
+		platformManager.platformManagerScript.testing = true;
+		platformManager.platformManagerScript.TestingPlatforms = new[] { "sky_2", "water_1" };
+		Do("frames 60", "click tutorialClose1", "key w");
+
+		Assert.True(Until(() => Sheep.doAerialJump, 900));
+		Do("key w");
+		Assert.True(Sheep.isAerialJumping);
+		Assert.Equal(0.2f, Time.timeScale, 2);
+		Assert.Contains("aerialJump", Engine.sounds);
+
+		Assert.True(Until(() => Sheep.sheepOverWater && !Sheep.isAerialJumping, 900));
+		Assert.Equal(1f, Time.timeScale);
+		var show = Do("show");
+		Assert.Contains("innertube", show);
+		Assert.Contains("splashBig", show);
+		Assert.True(Sheep.sheepInnertubeSplash.activeSelf);
+		Assert.True(audioManager.AM.GetComponents<AudioSource>()[2].isPlaying);
+		Assert.Equal("waterLoop", audioManager.AM.GetComponents<AudioSource>()[2].clip.name);
+
+		// turtles rise under the sheep; frogs jump, and the lilypad frog splashes
+		var turtle = (turtle)Object.FindObjectsOfType(typeof(turtle)).First(t => ((turtle)t).transform.position.z > Sheep.transform.position.z);
+		Do("key d");
+		Assert.True(Until(() => turtle.turtleObj.GetComponent<Animator>().GetBool("turtle_rise"), 300));
+		var frogs = Object.FindObjectsOfType(typeof(frog)).Cast<frog>().ToList();
+		Assert.Contains(frogs, f => f.frogObj.GetComponent<Animator>().GetBool("jump"));
+		Assert.Contains(frogs, f => f.frogObj.GetComponent<Animator>().GetBool("launch"));
+		Assert.Contains(GameObject.FindObjectsOfType(typeof(Transform)).Cast<Transform>(), t => t.name == "frogSplashObj");
+
+		Assert.True(Until(() => !Sheep.sheepOverWater, 1200));
+		Assert.False(Sheep.inInnertube);
+		Assert.False(Sheep.sheepInnertube.activeSelf);
+		Assert.False(Sheep.sheepInnertubeSplash.activeSelf);
+		Assert.False(audioManager.AM.GetComponents<AudioSource>()[2].isPlaying);
+	}
+}
