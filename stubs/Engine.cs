@@ -42,6 +42,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			foreach (var g in objects.ToList()) DestroyNow(g);
 			foreach (var l in new System.Collections.IList[] { objects, components, coroutines, invokes, destroyAt, firing, operations, buildList, loaded, sounds })
 				l.Clear();
 			contacts.Clear(); seen.Clear(); keys.Clear(); nextKeys.Clear(); nextTouches.Clear();
