@@ -19,13 +19,29 @@ static class Play
 
 	public static string Do(params string[] commands) => string.Join("\n", commands.Select(Host.Do));
 
-	// through the loading screen into the game, the tutorial closed when it shows
-	public static void ToGame(int seed = 1, params string[] prefs)
+	// through the loading screen into the game, the tutorial closed when it shows; platforms
+	// names the platform list, as the game's own testing switch does
+	public static void ToGame(int seed = 1, string[] platforms = null, params string[] prefs)
 	{
 		Boot(seed, prefs);
-		Do("click playButton", "frames 60");
-		Do("click tutorialClose1");
+		Do("click playButton");
+		if (platforms != null)
+		{
+			Until(() => platformManager.platformManagerScript, 60);
+			platformManager.platformManagerScript.testing = true;
+			platformManager.platformManagerScript.TestingPlatforms = platforms;
+		}
+		Do("frames 60", "click tutorialClose1");
 	}
+
+	public static void ToLane(int lane)
+	{
+		while (Sheep.currentLane != lane) Do(Sheep.currentLane > lane ? "key a" : "key d", "frames 20");
+	}
+
+	public static bool RunTo(float z, int max = 3000) => Until(() => Sheep.transform.position.z >= z, max);
+
+	public static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
 	public static GameObject Find(string name) => Engine.loadedScenes.Any() ? GameObject.Find(name) : null;
 	public static UI UIS => UI.uiScript;

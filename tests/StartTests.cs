@@ -47,12 +47,12 @@ public class StartTests
 	[Fact]
 	public void SeasonIsDrawnFromTheSelectedWorldsOnly()
 	{
-		ToGame(3, "world_unlocked_summer\tint\t1", "world_summer_selected\tint\t0", "world_fall_selected\tint\t0",
+		ToGame(3, null, "world_unlocked_summer\tint\t1", "world_summer_selected\tint\t0", "world_fall_selected\tint\t0",
 			"world_unlocked_winter\tint\t1", "world_winter_selected\tint\t1");
 		Assert.Equal("winter", UIS.season);
 		Assert.Equal("atlas_winter", coloringManager.CM.atlasMat.mainTexture.name);
 
-		ToGame(3, "world_unlocked_summer\tint\t1", "world_summer_selected\tint\t0", "world_fall_selected\tint\t0");
+		ToGame(3, null, "world_unlocked_summer\tint\t1", "world_summer_selected\tint\t0", "world_fall_selected\tint\t0");
 		Assert.Equal("summer", UIS.season);
 		Assert.Equal(1, PlayerPrefs.GetInt("world_summer_selected"));
 	}

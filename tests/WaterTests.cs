@@ -9,12 +9,8 @@ public class WaterTests
 	[Fact]
 	public void DockJumpIsAerialAndTheRiverIsRiddenOnTheInnertube()
 	{
-		Boot(2);
-		Do("click playButton");
-		Assert.True(Until(() => platformManager.platformManagerScript, 60));
-		platformManager.platformManagerScript.testing = true;
-		platformManager.platformManagerScript.TestingPlatforms = new[] { "sky_2", "water_1" };
-		Do("frames 60", "click tutorialClose1", "key w");
+		ToGame(2, new[] { "sky_2", "water_1" });
+		Do("key w");
 
 		Assert.True(Until(() => Sheep.doAerialJump, 900));
 		Do("key w");
@@ -32,13 +28,13 @@ public class WaterTests
 		Assert.Equal("waterLoop", audioManager.AM.GetComponents<AudioSource>()[2].clip.name);
 
 		// turtles rise under the sheep; frogs jump, and the lilypad frog splashes
-		var turtle = (turtle)Object.FindObjectsOfType(typeof(turtle)).First(t => ((turtle)t).transform.position.z > Sheep.transform.position.z);
+		var turtle = All<turtle>().First(t => t.transform.position.z > Sheep.transform.position.z);
 		Do("key d");
 		Assert.True(Until(() => turtle.turtleObj.GetComponent<Animator>().GetBool("turtle_rise"), 300));
-		var frogs = Object.FindObjectsOfType(typeof(frog)).Cast<frog>().ToList();
+		var frogs = All<frog>();
 		Assert.Contains(frogs, f => f.frogObj.GetComponent<Animator>().GetBool("jump"));
 		Assert.Contains(frogs, f => f.frogObj.GetComponent<Animator>().GetBool("launch"));
-		Assert.Contains(GameObject.FindObjectsOfType(typeof(Transform)).Cast<Transform>(), t => t.name == "frogSplashObj");
+		Assert.Contains(All<Transform>(), t => t.name == "frogSplashObj");
 
 		Assert.True(Until(() => !Sheep.sheepOverWater, 1200));
 		Assert.False(Sheep.inInnertube);
