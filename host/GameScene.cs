@@ -43,8 +43,9 @@ static class GameScene
 		var splash = Obj("splash", sheep, active: false);
 		splash.Add<ParticleSystem>();
 		var shadow = Obj("shadow", sheep).Model("shadow");
-		var deathCloud = Obj("deathCloud", active: false);
+		var deathCloud = Obj("deathCloud");
 		deathCloud.Add<ParticleSystem>();
+		Engine.Prefab(deathCloud);
 
 		var sound = Obj("audioManager");
 		var AM = sound.Add<audioManager>();
@@ -323,31 +324,31 @@ static class GameScene
 		UIS.gameRestartLoadingBar = Slider("restartLoadingBar", canvas);
 	}
 
-	// pooled prefabs: inactive roots outside the play, as assets are
+	// pooled prefabs, taken out of the scene as assets are
 	static GameObject Star(string name, string child, string trigger)
 	{
-		var root = Obj(name, active: false);
+		var root = Obj(name);
 		var obj = Obj(child, root).Model(name);
 		obj.Add<deactivateParentGO>();
 		obj.Anim((trigger, 0.5f, "deactivateParentGameObject"));
-		return root;
+		return Engine.Prefab(root);
 	}
 
 	static GameObject Apple()
 	{
-		var root = Obj("apple", active: false);
+		var root = Obj("apple");
 		var c = root.Add<apple>();
 		root.Add<CapsuleCollider>();
 		c.appleParent = Obj("appleParent", root);
 		c.appleObj = Obj("appleObj", c.appleParent).Model("apple");
 		c.appleObj.Anim();
 		c.appleShadow = Obj("appleShadow", c.appleParent).Model("shadow");
-		return root;
+		return Engine.Prefab(root);
 	}
 
 	static GameObject Crate()
 	{
-		var root = Obj("crate", active: false);
+		var root = Obj("crate");
 		var c = root.Add<crate>();
 		root.Add<BoxCollider>();
 		c.crateObj = Obj("crateObj", root).Model("crate");
@@ -355,12 +356,12 @@ static class GameScene
 		c.crateShadow = Obj("crateShadow", root).Model("shadow");
 		c.gem = Obj("crateGem", root).Model("gem");
 		c.gem.Anim();
-		return root;
+		return Engine.Prefab(root);
 	}
 
 	static GameObject Chicken()
 	{
-		var root = Obj("chicken", active: false);
+		var root = Obj("chicken");
 		var c = root.Add<chicken>();
 		root.Add<CapsuleCollider>();
 		root.Anim(("chickenPostJump", 1f, "resetChicken"));
@@ -369,18 +370,18 @@ static class GameScene
 		c.chickenObj = Obj("chickenObj", root);
 		c.chickenObj.Add<SkinnedMeshRenderer>(r => { r.sharedMesh = Mesh("chicken"); r.sharedMaterial = new Material("chicken"); });
 		c.chickenShadow = Obj("chickenShadow", root).Model("shadow");
-		return root;
+		return Engine.Prefab(root);
 	}
 
 	static GameObject Frog()
 	{
-		var root = Obj("frog", active: false);
+		var root = Obj("frog");
 		root.Add<frog>(f => f.frogObj = Obj("frogObj", root).Model("frog"));
 		root.Add<AudioSource>(a => a.clip = Clip("croak"));
 		root.Add<AudioSource>(a => a.clip = Clip("frogSplash"));
 		var obj = root.transform.Find("frogObj").gameObject;
 		obj.Anim(("launch", 0.9f, "generateFrogWaterParticle"));
 		obj.Add<frogParticle>();
-		return root;
+		return Engine.Prefab(root);
 	}
 }

@@ -112,6 +112,7 @@ static class Platforms
 		Apples(p, 0, -12, 5);
 		var box = Obj("crateSpot", p, 0, 0, -2);
 		box.Add<poolGenCrate>(c => { c.throwGem = true; c.center = true; });
+		Gem(p, 0, 2);
 		var reward = Obj("blueGem", p, 0, 0.5f, 6).Model("gem_blue");
 		reward.Anim();
 		reward.Add<BoxCollider>();
@@ -289,11 +290,11 @@ static class Platforms
 	{
 		Ground(p);
 		Obj("snowman", p, -3.5f, 0, -10).Model("snow").Add<snowman>();
-		foreach (var (type, z) in new[] { (pickUp.PickUpType.magnet, -14f), (pickUp.PickUpType.wheelbarrow, -4f), (pickUp.PickUpType.appleX2, 6f) })
+		foreach (var (type, z) in new[] { (pickUp.PickUpType.appleX2, -13f), (pickUp.PickUpType.magnet, 0f), (pickUp.PickUpType.wheelbarrow, 10f) })
 			Pick(type, p, 0, z).Add<configPosition>(c => c.left = c.center = c.right = true);
-		Apples(p, 0, -12, 5);
+		Apples(p, 0, -10, 5);
+		Apples(p, 0, 3, 4);
 		Obj("hill", p, 5, 0, 0).Model().Add<boundsAdjust>(b => b.boundsMultiplyZ = 2);
-		Hazard("fence", p, 0, 12).Add<haybale>(h => h.randomPosition = true);
-		Gem(p, 0, 16);
+		Hazard("fence", p, 0, 16).Add<haybale>(h => h.randomPosition = true);
 	}
 }

@@ -58,6 +58,18 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(string name, Action build) => buildList.Add((name, build));
+		// takes an object out of the scene, as a prefab asset is: never woken, found or updated
+		public static GameObject Prefab(GameObject go)
+		{
+			foreach (var g in Subtree(go).ToList())
+			{
+				objects.Remove(g);
+				components.RemoveAll(c => c.owner == g);
+				g.scene = null;
+			}
+			return go;
+		}
+
 		public static void PrefsFile(string path) => PlayerPrefs.Use(path);
 		public static void PressKey(KeyCode key) => nextKeys.Add(key);
 		public static void Touches(params Touch[] frame) => nextTouches.Enqueue(frame);

@@ -24,10 +24,12 @@ public class RunTests
 		Assert.Contains("options_tutorial=0", Do("prefs"));
 	}
 
+	static readonly string[] Plain = { "reward_1", "water_1" };
+
 	[Fact]
 	public void KeysChangeLanesWithinTheRoadJumpTwiceAndSlide()
 	{
-		ToGame();
+		ToGame(1, Plain);
 		Do("key w");
 		Assert.True(UIS.gameStarted);
 		Do("key a", "frames 20", "key a", "frames 20", "key a", "frames 20");
@@ -57,7 +59,7 @@ public class RunTests
 	[Fact]
 	public void WCutsASlideShort()
 	{
-		ToGame();
+		ToGame(1, Plain);
 		Do("key w", "frames 40", "key s", "frames 5");
 		Assert.True(Sheep.anim.GetBool("sliding"));
 		Do("key w");
@@ -68,7 +70,7 @@ public class RunTests
 	[Fact]
 	public void SwipesSteerAndAShortOneCountsAsUp()
 	{
-		ToGame();
+		ToGame(1, Plain);
 		Do("swipe up");
 		Assert.True(UIS.gameStarted);
 		Do("frames 40", "swipe left", "frames 20");
