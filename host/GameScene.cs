@@ -19,6 +19,7 @@ static class GameScene
 
 	public static void Build()
 	{
+		drawnBy.Clear();
 		// creation order stands for the script execution order: the sheep, sound and challenges
 		// wake before UI, whose Awake and Start read them
 		var sheep = Obj("George", z: 0);
@@ -181,6 +182,7 @@ static class GameScene
 		gift.appleParticles = Obj("appleParticles", gift.giftCrate).Add<ParticleSystem>();
 		gift.giftTitle = Text("giftTitle", UIS.uiGiftHighScorePanel, "New High Score!");
 		UIS.screenSpaceCam = Obj("screenSpaceCam").Add<Camera>();
+		drawnBy[UIS.uiGiftCanvas] = UIS.screenSpaceCam;
 
 		// the challenge list and the unlock boxes challengeManager presents
 		var challenges = Canvas("challengeCanvas");

@@ -114,7 +114,8 @@ public static class Host
 		{
 			var canvas = t.GetComponent<Canvas>();
 			var group = t.GetComponent<CanvasGroup>();
-			if (canvas != null && !canvas.enabled || tap && group != null && !group.interactable) return false;
+			if (canvas != null && (!canvas.enabled || drawnBy.TryGetValue(canvas, out var cam) && !cam.gameObject.activeInHierarchy)) return false;
+			if (tap && group != null && !group.interactable) return false;
 		}
 		return true;
 	}
@@ -132,7 +133,7 @@ public static class Host
 	{
 		var o = new StringBuilder();
 		o.AppendLine("scenes: " + string.Join(" ", Engine.loadedScenes));
-		o.AppendLine("canvases: " + string.Join(" ", Active<Canvas>().Where(c => c.enabled && c.GetComponent<Camera>() == null).Select(c => c.gameObject.name)));
+		o.AppendLine("canvases: " + string.Join(" ", Active<Canvas>().Where(c => Shown(c)).Select(c => c.gameObject.name)));
 		o.AppendLine("panels: " + string.Join(" ", Active<Transform>().Where(t => t.gameObject.name.Contains("Panel") && !t.GetComponent<Button>() && Shown(t)).Select(t => t.gameObject.name)));
 		foreach (var t in Active<Text>().Where(t => Shown(t))) o.AppendLine(t.gameObject.name + "=" + t.text);
 		var ui = global::UI.uiScript;

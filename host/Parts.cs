@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 // small helpers the scene builders share: objects, placeholder art, wired buttons
 static class Parts
 {
+	// canvases drawn by a camera of their own (screen space - camera) show only while it is on
+	public static readonly Dictionary<Canvas, Camera> drawnBy = new Dictionary<Canvas, Camera>();
+
 	public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, bool active = true)
 	{
 		var go = new GameObject(name);

@@ -14,6 +14,7 @@ static class Play
 		var file = Path.GetTempFileName();
 		File.WriteAllLines(file, prefs);
 		Host.Boot(file, Path.Combine(Path.GetTempPath(), "cloud-" + Guid.NewGuid()));
+		UI.sessionDeaths = 0;
 		UnityEngine.Random.InitState(seed);
 	}
 
@@ -40,6 +41,22 @@ static class Play
 	}
 
 	public static bool RunTo(float z, int max = 3000) => Until(() => Sheep.transform.position.z >= z, max);
+
+	public static int LaneOf(float x) => x < -1 ? 1 : x > 1 ? 3 : 2;
+
+	// runs into the next barrel ahead (or past the first when skip), then waits out the death
+	public static void DieOnABarrel(bool skipFirst = false)
+	{
+		Assert.True(Until(() => All<barrel>().Count(b => b.transform.position.z > Sheep.transform.position.z + 5) == 2, 3000));
+		var barrels = All<barrel>().OrderBy(b => b.transform.position.z).ToArray();
+		if (skipFirst && LaneOf(barrels[0].transform.position.x) == LaneOf(barrels[1].transform.position.x))
+			ToLane(LaneOf(barrels[0].transform.position.x) == 2 ? 1 : 2);
+		else
+			ToLane(LaneOf(barrels[skipFirst ? 1 : 0].transform.position.x));
+		if (skipFirst) { RunTo(barrels[0].transform.position.z + 1, 600); ToLane(LaneOf(barrels[1].transform.position.x)); }
+		Assert.True(Until(() => Sheep.sheepDead, 900));
+		Host.Frames(70);
+	}
 
 	public static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 

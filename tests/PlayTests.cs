@@ -117,7 +117,6 @@ public class PlayTests
 		Assert.True(UIS.wheelbarrowPickUpIsActive && UIS.wheelbarrowPickupPaused && Sheep.inInnertube);
 	}
 
-	static int LaneOf(float x) => x < -1 ? 1 : x > 1 ? 3 : 2;
 
 	[Fact]
 	public void AHazardKillsAndTheGameOverFollowsASecondLater()
