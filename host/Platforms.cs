@@ -108,7 +108,7 @@ static class Platforms
 		var ground = Obj("ground", p).Model("platform");
 		ground.GetComponent<MeshRenderer>().sharedMaterials = new[] { new Material("platform"), new Material("grass") };
 		ground.Add<seasonalPlatformRewardObj>(s => { s.winterMat = m[0]; s.fallMat = m[1]; s.summerMat = m[2]; });
-		Obj("farmSound", p, 0, 0, -14).Add<BoxCollider>().gameObject.Add<randomFarmSound>();
+		Obj("farmSound", p, 0, 0, -9).Add<BoxCollider>().gameObject.Add<randomFarmSound>();
 		Apples(p, 0, -12, 5);
 		var box = Obj("crateSpot", p, 0, 0, -2);
 		box.Add<poolGenCrate>(c => { c.throwGem = true; c.center = true; });

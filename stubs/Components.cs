@@ -130,13 +130,14 @@ namespace UnityEngine
 		public bool isPaused { get; private set; }
 		public AudioClip lastOneShot { get; private set; }
 
-		public void Play() { isPlaying = true; isPaused = false; Heard(clip); }
+		// a clip that still plays at the end of the frame is heard
+		public void Play() { isPlaying = true; isPaused = false; Engine.started.Add(this); }
 		public void Pause() { if (isPlaying) { isPlaying = false; isPaused = true; } }
 		public void UnPause() { if (isPaused) { isPlaying = true; isPaused = false; } }
 		public void Stop() { isPlaying = isPaused = false; }
 		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { lastOneShot = c; Heard(c); }
 
-		void Heard(AudioClip c)
+		internal void Heard(AudioClip c)
 		{
 			if (!isActiveAndEnabled || c is null) return;
 			Engine.sounds.Add(c.name);

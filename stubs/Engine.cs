@@ -36,6 +36,7 @@ namespace UnityEngine
 		public static bool refuseSignIn;
 		public static bool quitRequested;
 		public static readonly List<string> sounds = new List<string>();
+		internal static readonly List<AudioSource> started = new List<AudioSource>();
 		public static IEnumerable<KeyValuePair<string, object>> prefs => PlayerPrefs.All;
 
 		public static IEnumerable<string> loadedScenes => loaded;
@@ -43,7 +44,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var g in objects.ToList()) DestroyNow(g);
-			foreach (var l in new System.Collections.IList[] { objects, components, coroutines, invokes, destroyAt, firing, operations, buildList, loaded, sounds })
+			foreach (var l in new System.Collections.IList[] { objects, components, coroutines, invokes, destroyAt, firing, operations, started, buildList, loaded, sounds })
 				l.Clear();
 			contacts.Clear(); seen.Clear(); keys.Clear(); nextKeys.Clear(); nextTouches.Clear();
 			touches = new Touch[0];
@@ -200,6 +201,9 @@ namespace UnityEngine
 
 			Triggers();
 			Visibility();
+
+			foreach (var a in started) if (a.isPlaying) a.Heard(a.clip);
+			started.Clear();
 
 			foreach (var d in destroyAt.ToList())
 				if (Time.time >= d.at) { destroyAt.Remove(d); DestroyNow(d.obj); }

@@ -27,7 +27,7 @@ public class MenuTests
 
 		Do("click restartButton");
 		Assert.True(UIS.gameRestartLoadingBar.gameObject.activeSelf);
-		Assert.True(Until(() => !UIS.gameStarted && UIS.gameStartFadeInCompleted, 120));
+		Assert.True(Until(() => !UIS.gameStarted && UIS.gameStartFadeInCompleted && UIS.score == 0, 120));
 		Assert.Equal(gems, UIS.gemScore);
 		Assert.Equal(0, UIS.score);
 	}
@@ -35,11 +35,12 @@ public class MenuTests
 	[Fact]
 	public void BeatingTheHighScoreOpensTheGiftThenTheChallengeThenGameOver()
 	{
-		ToGame(3, Barrels, "high_score\tint\t100", "ch_crate_hound_progress\tint\t149");
+		ToGame(1, Barrels, "high_score\tint\t100", "ch_crate_hound_progress\tint\t149");
 		var crateHound = challengeManager.CM.crateHound;
 		Assert.Equal(149f, crateHound.transform.Find("progressSlider").GetComponent<Slider>().value);
 		Assert.False(crateHound.transform.Find("checkBG").Find("check").gameObject.activeSelf);
 		Do("key w");
+		RunTo(17);
 		DieOnABarrel();
 		var show = Do("show");
 		Assert.Contains("canvases: giftCanvas", show);

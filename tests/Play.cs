@@ -26,13 +26,25 @@ static class Play
 	{
 		Boot(seed, prefs);
 		Do("click playButton");
-		if (platforms != null)
-		{
-			Until(() => platformManager.platformManagerScript, 60);
-			platformManager.platformManagerScript.testing = true;
-			platformManager.platformManagerScript.TestingPlatforms = platforms;
-		}
+		Testing(platforms, null);
 		Do("frames 60", "click tutorialClose1");
+	}
+
+	// once the game scene is built, before its Start
+	static void Testing(string[] platforms, platformManager old)
+	{
+		if (platforms == null) return;
+		Until(() => platformManager.platformManagerScript && platformManager.platformManagerScript != old, 60);
+		platformManager.platformManagerScript.testing = true;
+		platformManager.platformManagerScript.TestingPlatforms = platforms;
+	}
+
+	public static void Restart(string[] platforms = null)
+	{
+		var old = platformManager.platformManagerScript;
+		Do("click restartButton");
+		Testing(platforms, old);
+		Until(() => UIS.gameStartFadeInCompleted && !UIS.gameStarted, 120);
 	}
 
 	public static void ToLane(int lane)
