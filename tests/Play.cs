@@ -36,7 +36,7 @@ static class Play
 		if (platforms == null) return;
 		Until(() => platformManager.platformManagerScript && platformManager.platformManagerScript != old, 60);
 		platformManager.platformManagerScript.testing = true;
-		platformManager.platformManagerScript.TestingPlatforms = platforms;
+		platformManager.platformManagerScript.TestingPlatforms = platforms.ToArray();
 	}
 
 	public static void Restart(string[] platforms = null)
