@@ -141,6 +141,9 @@ public static class Host
 		if (ui && sc)
 		{
 			o.AppendLine($"score {ui.score} apples {ui.appleScore} gems {ui.gemScore} (this game {ui.gemCount}) high score {PlayerPrefs.GetInt("high_score")}");
+			o.AppendLine("selected: sheep " + PlayerPrefs.GetString("sheep_color") + ", hat " + PlayerPrefs.GetString("selected_hat") + ", wheels " + PlayerPrefs.GetString("selected_wheels") +
+				", toob " + PlayerPrefs.GetString("selected_toob") + ", umbrella " + PlayerPrefs.GetString("selected_umbrella") + ", worlds " +
+				string.Join(" ", GameScene.Worlds.Where(w => PlayerPrefs.GetInt("world_" + w + "_selected") == 1)));
 			var colors = coloringManager.CM;
 			o.AppendLine($"season {ui.season}: atlas {colors.atlasMat.mainTexture} platform {colors.platform.mainTexture} apples {colors.appleMat.mainTexture}");
 			var state = sc.sheepDead ? "dead" : !ui.gameStarted ? "waiting" : sc.isAerialJumping ? "aerial jump" : sc.hasUmbrella ? "umbrella" :
