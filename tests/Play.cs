@@ -56,16 +56,11 @@ static class Play
 
 	public static int LaneOf(float x) => x < -1 ? 1 : x > 1 ? 3 : 2;
 
-	// runs into the next barrel ahead (or past the first when skip), then waits out the death
-	public static void DieOnABarrel(bool skipFirst = false)
+	// runs into the nearest barrel ahead, then waits out the death
+	public static void DieOnABarrel()
 	{
 		Assert.True(Until(() => All<barrel>().Count(b => b.transform.position.z > Sheep.transform.position.z + 5) == 2, 3000));
-		var barrels = All<barrel>().OrderBy(b => b.transform.position.z).ToArray();
-		if (skipFirst && LaneOf(barrels[0].transform.position.x) == LaneOf(barrels[1].transform.position.x))
-			ToLane(LaneOf(barrels[0].transform.position.x) == 2 ? 1 : 2);
-		else
-			ToLane(LaneOf(barrels[skipFirst ? 1 : 0].transform.position.x));
-		if (skipFirst) { RunTo(barrels[0].transform.position.z + 1, 600); ToLane(LaneOf(barrels[1].transform.position.x)); }
+		ToLane(LaneOf(All<barrel>().OrderBy(b => b.transform.position.z).First().transform.position.x));
 		Assert.True(Until(() => Sheep.sheepDead, 900));
 		Host.Frames(70);
 	}

@@ -11,24 +11,23 @@ public class ServiceTests
 {
 	static readonly string[] Barrels = { "reward_1", "barrels_1", "water_1" };
 
-	static void DieAndRestart(int times)
+	// the third game over of the session, where the ad button shows
+	static void ThirdDeath()
 	{
-		for (int i = 0; i < times; i++)
+		ToGame(4, Barrels, "ch_blue_giant_progress\tint\t1");
+		for (int i = 0; i < 3; i++)
 		{
+			if (i > 0) Restart(Barrels);
 			Do("key w");
 			DieOnABarrel();
-			Restart(Barrels);
 		}
+		Assert.True(Find("adButton"));
 	}
 
 	[Fact]
 	public void AfterThreeDeathsAFinishedAdGivesGems()
 	{
-		ToGame(4, Barrels, "ch_blue_giant_progress\tint\t1");
-		DieAndRestart(2);
-		Do("key w");
-		DieOnABarrel();
-		Assert.True(Find("adButton"));
+		ThirdDeath();
 		int gems = UIS.gemScore;
 		Do("click adButton", "frames 60");
 		Assert.InRange(UIS.gemScore - gems, 25, 50);
@@ -40,11 +39,7 @@ public class ServiceTests
 	[Fact]
 	public void ASkippedAdReloadsTheGame()
 	{
-		ToGame(4, Barrels, "ch_blue_giant_progress\tint\t1");
-		DieAndRestart(2);
-		Do("key w");
-		DieOnABarrel();
-		Assert.True(Find("adButton"));
+		ThirdDeath();
 		Engine.adResult = ShowResult.Skipped;
 		var old = UIS;
 		Do("click adButton", "frames 2");
