@@ -241,7 +241,7 @@ static class GameScene
 		modal.noButton = Button("noButton", modal.modalConfirmPanel, null);
 		modal.yesButton = Button("yesButton", modal.modalConfirmPanel, null);
 
-		GameObject Category(string title, string key, out GameObject[] checks, string[] items, int cost, string[] challenge, System.Action<GameObject, string, Text, GameObject> add)
+		GameObject Category(string title, string key, out GameObject[] checks, string[] items, System.Action<GameObject, string, Text, GameObject> add)
 		{
 			var panel = Obj("unlock" + title + "Panel", canvas);
 			Button("unlock" + title + "Button", UIS.uiUnlockPanel, () => UIS.openUnlockPanel(title.ToLower()));
@@ -262,34 +262,34 @@ static class GameScene
 		int Price(string item, int cost) => item == "random" ? 300 : cost;
 		var gems = UIS.uiUnlockGemCountTXT;
 
-		UIS.uiUnlockSheepPanel = Category("Sheep", "sheep", out UIS.sheepChecks, Sheep, 100, null, (b, item, title, ch) => b.Add<classSheep>(c =>
+		UIS.uiUnlockSheepPanel = Category("Sheep", "sheep", out UIS.sheepChecks, Sheep, (b, item, title, ch) => b.Add<classSheep>(c =>
 		{
 			c.name = item; c.sheepTitle = item; c.sheepTitleTXT = title; c.cost = Price(item, 100); c.costTXT = Cost(b);
 			c.iconLock = Lock(b); c.costLine = Line(b); c.availableGems = gems; c.challengeUnlockTXT = ch;
 			c.isChallengeUnlock = item == "weaver" || item == "grey" || item == "lofty";
 		}));
-		UIS.uiUnlockHatsPanel = Category("Hats", "hat", out UIS.sheepHatChecks, Hats, 75, null, (b, item, title, ch) => b.Add<classHat>(c =>
+		UIS.uiUnlockHatsPanel = Category("Hats", "hat", out UIS.sheepHatChecks, Hats, (b, item, title, ch) => b.Add<classHat>(c =>
 		{
 			c.name = item; c.hatTitle = item; c.hatTitleTXT = title; c.cost = Price(item, 75); c.costTXT = Cost(b);
 			c.iconLock = Lock(b); c.costLine = Line(b); c.availableGems = gems; c.challengeUnlockTXT = ch;
 			c.isChallengeUnlock = item == "cattleman" || item == "trucker" || item == "hugger";
 		}));
-		UIS.uiUnlockWheelsPanel = Category("Wheels", "wheels", out UIS.sheepWheelChecks, Wheels, 50, null, (b, item, title, ch) => b.Add<classWheels>(c =>
+		UIS.uiUnlockWheelsPanel = Category("Wheels", "wheels", out UIS.sheepWheelChecks, Wheels, (b, item, title, ch) => b.Add<classWheels>(c =>
 		{
 			c.name = item; c.wheelsTitle = item; c.wheelsTitleTXT = title; c.cost = Price(item, 50); c.costTXT = Cost(b);
 			c.iconLock = Lock(b); c.costLine = Line(b); c.availableGems = gems;
 		}));
-		UIS.uiUnlockToobsPanel = Category("Toobs", "toob", out UIS.sheepToobChecks, Toobs, 50, null, (b, item, title, ch) => b.Add<classToob>(c =>
+		UIS.uiUnlockToobsPanel = Category("Toobs", "toob", out UIS.sheepToobChecks, Toobs, (b, item, title, ch) => b.Add<classToob>(c =>
 		{
 			c.name = item; c.toobTitle = item; c.toobTitleTXT = title; c.cost = Price(item, 50); c.costTXT = Cost(b);
 			c.iconLock = Lock(b); c.costLine = Line(b); c.availableGems = gems;
 		}));
-		UIS.uiUnlockUmbrellasPanel = Category("Umbrellas", "umbrella", out UIS.sheepUmbrellaChecks, Umbrellas, 50, null, (b, item, title, ch) => b.Add<classUmbrella>(c =>
+		UIS.uiUnlockUmbrellasPanel = Category("Umbrellas", "umbrella", out UIS.sheepUmbrellaChecks, Umbrellas, (b, item, title, ch) => b.Add<classUmbrella>(c =>
 		{
 			c.name = item; c.umbrellaTitle = item; c.umbrellaTitleTXT = title; c.cost = Price(item, 50); c.costTXT = Cost(b);
 			c.iconLock = Lock(b); c.costLine = Line(b); c.availableGems = gems;
 		}));
-		UIS.uiUnlockWorldsPanel = Category("Worlds", "world", out _, Worlds, 150, null, (b, item, title, ch) => b.Add<classWorld>(c =>
+		UIS.uiUnlockWorldsPanel = Category("Worlds", "world", out _, Worlds, (b, item, title, ch) => b.Add<classWorld>(c =>
 		{
 			c.name = item; c.worldTitle = item; c.worldTitleTXT = title; c.cost = 150; c.costTXT = Cost(b);
 			c.iconLock = Lock(b); c.iconCheck = Obj(item + "Check", b, active: false); c.costLine = Line(b); c.availableGems = gems;

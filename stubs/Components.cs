@@ -39,7 +39,6 @@ namespace UnityEngine
 		}
 		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
 		public void SetFloat(string name, float value) => parameters[name] = value;
-		public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
 		public void SetTrigger(string name) { parameters[name] = true; Engine.Fire(this, name); }
 	}
 
@@ -49,13 +48,11 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		public Color color = Color.white;
 		internal Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		internal Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		public Material(string name) { this.name = name; }
 		Material() { }
 		public void SetColor(string name, Color value) => colors[name] = value;
-		public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : color;
 		public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var o) ? o : Vector2.zero;
 		public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
 	}

@@ -59,6 +59,7 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(string name, Action build) => buildList.Add((name, build));
+
 		// takes an object out of the scene, as a prefab asset is: never woken, found or updated
 		public static GameObject Prefab(GameObject go)
 		{
@@ -77,7 +78,6 @@ namespace UnityEngine
 		public static void AnimationEvent(Animator animator, string parameter, float delay, string method) =>
 			animator.events.Add((parameter, delay, method));
 		public static void Wire(Events.UnityEventBase e, Action call) => e.persistent.Add(call);
-		public static void Wire<T>(Events.UnityEvent<T> e, Action<T> call) => e.persistentArgs.Add(call);
 
 		public static void SendToAll(string message, object arg = null)
 		{

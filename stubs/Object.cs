@@ -42,7 +42,6 @@ namespace UnityEngine
 			Array.Copy(found, arr, found.Length);
 			return (Object[])arr;
 		}
-		public static T FindObjectOfType<T>() where T : Object => (T)(Object)FindObjectsOfType(typeof(T)).FirstOrDefault();
 	}
 
 	public sealed class GameObject : Object
@@ -189,6 +188,5 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.Pending { target = this, method = methodName, at = Time.time + time, repeat = repeatRate });
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == (object)this);
 	}
 }

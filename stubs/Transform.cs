@@ -12,8 +12,6 @@ namespace UnityEngine
 		[System.NonSerialized] internal readonly List<Transform> children = new List<Transform>();
 
 		public Transform parent { get => parentTransform; set => SetParent(value); }
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 
 		public Vector3 position
 		{

@@ -40,14 +40,12 @@ namespace UnityEngine.Events
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		internal readonly List<Action<T0>> persistentArgs = new List<Action<T0>>();
 		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) => calls.Add(call);
 		public void RemoveAllListeners() => calls.Clear();
 		public void Invoke(T0 arg)
 		{
 			foreach (var p in persistent.ToList()) p();
-			foreach (var p in persistentArgs.ToList()) p(arg);
 			foreach (var c in calls.ToList()) c(arg);
 		}
 	}
