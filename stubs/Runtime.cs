@@ -60,7 +60,7 @@ namespace UnityEngine
 	{
 		public static int targetFrameRate;
 		public static int loadedLevel => Engine.activeIndex;
-		public static void LoadLevel(int index) => Engine.operations.Add(new AsyncOperation { scene = SceneManagement.SceneManager.NameOf(index), progress = 0.9f });
+		public static void LoadLevel(int index) => Engine.operations.Add(new AsyncOperation { scene = Engine.Name(index), progress = 0.9f });
 		public static AsyncOperation LoadLevelAsync(int index) => SceneManagement.SceneManager.LoadSceneAsync(index);
 		public static void Quit() => Engine.quitRequested = true;
 	}
@@ -111,11 +111,9 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		internal static string NameOf(int index) => Engine.Name(index);
-
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
 		{
-			var op = new AsyncOperation { scene = NameOf(sceneBuildIndex) };
+			var op = new AsyncOperation { scene = Engine.Name(sceneBuildIndex) };
 			Engine.operations.Add(op);
 			return op;
 		}
