@@ -256,9 +256,9 @@ static class GameScene
 			checks = list.ToArray();
 			return panel;
 		}
-		Text Cost(GameObject b) => Text(b.name + "_cost", b);
+		Text Cost(GameObject b) => Text(b.name + "_cost", Line(b));
 		GameObject Lock(GameObject b) => Obj(b.name + "_lock", b);
-		GameObject Line(GameObject b) => Obj(b.name + "_costLine", b);
+		GameObject Line(GameObject b) => b.transform.Find(b.name + "_costLine")?.gameObject ?? Obj(b.name + "_costLine", b);
 		int Price(string item, int cost) => item == "random" ? 300 : cost;
 		var gems = UIS.uiUnlockGemCountTXT;
 

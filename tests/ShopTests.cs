@@ -22,7 +22,10 @@ public class ShopTests
 		Assert.Contains("modalConfirmPanel", Do("show"));
 		Do("click yesButton");
 		Assert.Equal(900, UIS.gemScore);
-		Assert.Contains("unlocked", Do("show"));
+		var shown = Do("show");
+		Assert.Contains("unlocked", shown);
+		Assert.DoesNotContain("sheep_black_cost", shown);
+		Assert.Contains("sheep_slydog_cost=100", shown);
 		Assert.Equal(1, PlayerPrefs.GetInt("sheep_unlocked_black"));
 		Assert.Equal(900, PlayerPrefs.GetInt("gem_count"));
 		Assert.Equal("black", UIS.sheep.GetComponent<Renderer>().material.name);
