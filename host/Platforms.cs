@@ -26,7 +26,7 @@ static class Platforms
 	static waterTrigger Water(string name, GameObject p, float x, float z)
 	{
 		var go = Obj(name, p, x, 0, z);
-		go.Add<BoxCollider>();
+		go.Add<BoxCollider>(b => { b.size = new Vector3(1.5f, 10, 1); b.center = new Vector3(0, 5, 0); });
 		return go.Add<waterTrigger>();
 	}
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public class Collider : Behaviour { }
-	public class BoxCollider : Collider { public Vector3 center; }
+	public class BoxCollider : Collider { public Vector3 center, size; }
 	public class CapsuleCollider : Collider { public Vector3 center; }
 
 	public class CharacterController : Collider

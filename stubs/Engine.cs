@@ -216,7 +216,8 @@ namespace UnityEngine
 					firing.Add(new AnimEvent { animator = animator, method = e.method, left = e.delay });
 		}
 
-		// plain physics: a collider within 1 unit of the Player gets OnTriggerEnter once per contact
+		// plain physics: a box collider with a size while the Player is inside it, any other collider
+		// within 1 unit of the Player, gets OnTriggerEnter once per contact
 		static void Triggers()
 		{
 			var player = GameObject.FindGameObjectWithTag("Player");
@@ -227,11 +228,18 @@ namespace UnityEngine
 			foreach (var c in components.OfType<Collider>().ToList())
 			{
 				if (c.destroyed || !c.isActiveAndEnabled || self.Contains(c.gameObject)) continue;
-				if (Vector3.Distance(c.transform.position, player.transform.position) >= 1f) continue;
+				if (!Touches(c, player.transform.position)) continue;
 				around.Add(c);
 				if (contacts.Add(c)) c.gameObject.SendMessage("OnTriggerEnter", playerCollider);
 			}
 			contacts.IntersectWith(around);
+		}
+
+		static bool Touches(Collider c, Vector3 p)
+		{
+			if (!(c is BoxCollider box) || box.size == Vector3.zero) return Vector3.Distance(c.transform.position, p) < 1f;
+			var d = c.transform.InverseTransformPoint(p) - box.center;
+			return Mathf.Abs(d.x) <= box.size.x / 2 && Mathf.Abs(d.y) <= box.size.y / 2 && Mathf.Abs(d.z) <= box.size.z / 2;
 		}
 
 		// OnBecameVisible / OnBecameInvisible for the stretch in front of the main camera

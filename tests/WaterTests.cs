@@ -12,13 +12,14 @@ public class WaterTests
 		ToGame(2, new[] { "sky_2", "water_1" });
 		Do("key w");
 
+		// jumped late, past the dock's end, the sheep still lands in the water
 		Assert.True(Until(() => Sheep.doAerialJump, 900));
-		Do("key w");
+		Do("frames 30", "key w");
 		Assert.True(Sheep.isAerialJumping);
 		Assert.Equal(0.2f, Time.timeScale, 2);
 		Assert.Contains("aerialJump", Engine.sounds);
 
-		Assert.True(Until(() => Sheep.sheepOverWater && !Sheep.isAerialJumping, 900));
+		Assert.True(Until(() => Sheep.sheepOverWater && !Sheep.isAerialJumping, 300));
 		Assert.Equal(1f, Time.timeScale);
 		var show = Do("show");
 		Assert.Contains("innertube", show);
@@ -41,5 +42,15 @@ public class WaterTests
 		Assert.False(Sheep.sheepInnertube.activeSelf);
 		Assert.False(Sheep.sheepInnertubeSplash.activeSelf);
 		Assert.False(audioManager.AM.GetComponents<AudioSource>()[2].isPlaying);
+
+		// off the dock with no jump: back on land a jump is a plain one
+		ToGame(2, new[] { "sky_2", "water_1" });
+		Do("key w");
+		Assert.True(Until(() => Sheep.sheepOverWater, 900));
+		Assert.True(Until(() => !Sheep.sheepOverWater, 1200));
+		Do("frames 30", "key w");
+		Assert.True(Sheep.isJumping);
+		Assert.False(Sheep.isAerialJumping);
+		Assert.False(Sheep.inInnertube);
 	}
 }

@@ -25,6 +25,7 @@ public class waterTrigger : MonoBehaviour {
 				//in the river on the innertube
 				if(enterWater){
 					SC.sheepOverWater = true;
+					SC.doAerialJump = false;
 					SC.activateInnertube();
 					SC.inInnertube = true;
 					SC.sheepInnertubeSplash.SetActive(true);
