@@ -15,7 +15,7 @@ static class GameScene
 	public static readonly string[] Umbrellas = { "green", "pink", "blue", "yellow", "orange", "red", "random" };
 	public static readonly string[] Worlds = { "summer", "fall", "winter", "sugar_rush" };
 	public static readonly string[] Challenges = { "screamingEagle", "highScoreChamp", "appleHappy", "gemHunter", "crateHound", "trooper", "blueGiant" };
-	public static readonly string[] Platforms = { "sky_1", "water_1", "barrels_1", "cliff_left_1", "cliff_right_1", "barn_1", "barn_2", "bridge_1", "bridge_2" };
+	public static readonly string[] Platforms = { "sky_1", "water_1", "barrels_1", "cliff_left_1", "cliff_right_1", "barn_1", "barn_2", "bridge_1", "bridge_2", "field_1" };
 
 	public static void Build()
 	{

@@ -10,7 +10,7 @@ using static Parts;
 static class Platforms
 {
 	public static readonly string[] Names = { "start_1", "reward_1", "sky_1", "sky_2", "water_1", "river_start_1", "river_end_1",
-		"barrels_1", "cliff_left_1", "cliff_right_1", "barn_1", "barn_2", "bridge_1", "bridge_2" };
+		"barrels_1", "cliff_left_1", "cliff_right_1", "barn_1", "barn_2", "bridge_1", "bridge_2", "field_1" };
 
 	public static Action Builder(string name) => () =>
 	{
@@ -122,6 +122,13 @@ static class Platforms
 			g.gem1 = Thrown("gem1"); g.gem2 = Thrown("gem2"); g.gem3 = Thrown("gem3");
 		});
 		Apples(p, 0, 10, 5);
+	}
+
+	// a plain platform that no neighbour rule names, so every queue has an order that passes
+	static void field_1(GameObject p)
+	{
+		Ground(p);
+		Apples(p, 0, -6, 8);
 	}
 
 	static void sky_1(GameObject p)

@@ -13,9 +13,9 @@ public class DressingTests
 	static void LoadAll(int seed, params string[] prefs)
 	{
 		ToGame(seed, null, prefs);
-		for (int i = 0; i < 11; i++) platformManager.platformManagerScript.createPlatform(null);
+		for (int i = 0; i < 12; i++) platformManager.platformManagerScript.createPlatform(null);
 		Host.Frames(2);
-		Assert.Equal(14, Engine.loadedScenes.Distinct().Count() - 1);
+		Assert.Equal(15, Engine.loadedScenes.Distinct().Count() - 1);
 	}
 
 	static GameObject Piece(string name) => All<Transform>().First(t => t.name == name).gameObject;

@@ -30,9 +30,9 @@ public class PlatformTests
 	[Fact]
 	public void QueuesKeepConflictingPlatformsApartAndInsertTheirPartners()
 	{
-		ToGame(7);
-		for (int i = 0; i < 60; i++) platformManager.platformManagerScript.createPlatform(null);
-		Host.Frames(1);
+		// one platform a frame, as the game loads them, so each new queue leaves out the three on screen
+		ToGame(5);
+		for (int i = 0; i < 60; i++) { platformManager.platformManagerScript.createPlatform(null); Host.Frames(1); }
 		var order = Engine.loadedScenes.Skip(1).ToList();
 		Assert.Equal("start_1", order[0]);
 		var queues = new List<List<string>>();
