@@ -106,6 +106,8 @@ public class PlayTests
 
 		ToLane(LaneOf(picks[pickUp.PickUpType.wheelbarrow].x));
 		Assert.True(Until(() => UIS.wheelbarrowPickUpIsActive, 300));
+		Do("frames 20");
+		Assert.Equal(-0.25f, Sheep.GetComponent<CharacterController>().center.y);
 		var fence = All<destroyTrigger>().Single(d => d.name == "fence").transform.position;
 		ToLane(LaneOf(fence.x));
 		Assert.True(RunTo(fence.z + 2));
@@ -115,6 +117,7 @@ public class PlayTests
 		Assert.Equal("apple_red", coloringManager.CM.appleMat.mainTexture.name);
 		Assert.False(Sheep.sheepMagnet.activeInHierarchy);
 		Assert.True(UIS.wheelbarrowPickUpIsActive && UIS.wheelbarrowPickupPaused && Sheep.inInnertube);
+		Assert.Equal(0f, Sheep.GetComponent<CharacterController>().center.y);
 	}
 
 

@@ -32,6 +32,7 @@ public class sheepController : MonoBehaviour {
 
     // capsule collider
     Vector3 capsuleColliderCenterPOS;
+    Vector3 capsuleColliderCenterDefault;
 
     // shadow
     public GameObject sheepShadow;
@@ -109,6 +110,7 @@ public class sheepController : MonoBehaviour {
        UIS = UI.uiScript;
 		// cache the components
         cc = GetComponent<CharacterController>();
+        capsuleColliderCenterDefault = cc.center;
         anim = GetComponent<Animator>();
         sheepSkinnedRend = GetComponentInChildren<SkinnedMeshRenderer>();
 
@@ -184,6 +186,9 @@ public class sheepController : MonoBehaviour {
                     UIS.currentAmountUmbrella = 100f;
                 }
             }
+
+            // cc center at rest, lowered below while in the wheelbarrow
+            cc.center = capsuleColliderCenterDefault;
 
             // watermelon idle animation
             if (UIS.wheelbarrowPickUpIsActive && UIS.wheelbarrowPickupPaused == false && !inInnertube)
