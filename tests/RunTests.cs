@@ -75,6 +75,14 @@ public class RunTests
 		Assert.True(UIS.gameStarted);
 		Do("frames 40", "swipe left", "frames 20");
 		Assert.Equal(1, Sheep.currentLane);
+		// a finger that goes on moving after its swipe up jumps once
+		Engine.Touches(new Touch(TouchPhase.Began, new Vector2(500, 500)));
+		foreach (var y in new[] { 540, 580, 620 }) Engine.Touches(new Touch(TouchPhase.Moved, new Vector2(500, y)));
+		Engine.Touches(new Touch(TouchPhase.Ended, new Vector2(500, 620)));
+		Do("frames 5");
+		Assert.True(Sheep.isJumping);
+		Assert.False(Sheep.anim.GetBool("doubleJumping"));
+		Do("frames 60");
 		Do("click pauseButton", "click optionsButton", "set swipeSensitivitySlider 150", "click optionsCloseButton", "click resumeButton", "frames 200");
 		Assert.Equal(150f, Sheep.minSwipeDist);
 		Do("swipe right");

@@ -770,6 +770,9 @@ public class sheepController : MonoBehaviour {
 	                // position with the initial one
                     case TouchPhase.Moved:
 
+                        // this touch's swipe is already read
+                        if (!isSwipe) break;
+
                         float gestureTime = Time.time - fingerStartTime;
                         float gestureDist = (touch.position - fingerStartPos).magnitude;
 
@@ -816,6 +819,8 @@ public class sheepController : MonoBehaviour {
                                 }
                             }
 
+                            // one direction per swipe
+                            isSwipe = false;
                         }
                         else
                         {
