@@ -739,7 +739,7 @@ using UnityEngine.Advertisements;
 				PlayerPrefs.SetInt("ch_screaming_eagle_progress", CM.ch_screaming_eagle_progress_max);
 
 			}else{
-				PlayerPrefs.SetInt("ch_screaming_eagle_progress", newSheep.ch_screaming_eagle_progress);
+				PlayerPrefs.SetInt("ch_screaming_eagle_progress", Mathf.Max(PlayerPrefs.GetInt("ch_screaming_eagle_progress"), newSheep.ch_screaming_eagle_progress));
 
 			}//if
 
@@ -749,7 +749,7 @@ using UnityEngine.Advertisements;
 				PlayerPrefs.SetInt("ch_high_score_champ_progress", CM.ch_high_score_champ_progress_max);
 
 			}else{
-				PlayerPrefs.SetInt("ch_high_score_champ_progress", newSheep.ch_high_score_champ_progress);
+				PlayerPrefs.SetInt("ch_high_score_champ_progress", Mathf.Max(PlayerPrefs.GetInt("ch_high_score_champ_progress"), newSheep.ch_high_score_champ_progress));
 
 			}//if
 
@@ -759,7 +759,7 @@ using UnityEngine.Advertisements;
 				PlayerPrefs.SetInt("ch_crate_hound_progress", CM.ch_crate_hound_progress_max);
 
 			}else{
-				PlayerPrefs.SetInt("ch_crate_hound_progress", newSheep.ch_crate_hound_progress);
+				PlayerPrefs.SetInt("ch_crate_hound_progress", Mathf.Max(PlayerPrefs.GetInt("ch_crate_hound_progress"), newSheep.ch_crate_hound_progress));
 
 			}//if
 
@@ -769,7 +769,7 @@ using UnityEngine.Advertisements;
 				PlayerPrefs.SetInt("ch_trooper_progress", CM.ch_trooper_progress_max);
 
 			}else{
-				PlayerPrefs.SetInt("ch_trooper_progress", newSheep.ch_trooper_progress);
+				PlayerPrefs.SetInt("ch_trooper_progress", Mathf.Max(PlayerPrefs.GetInt("ch_trooper_progress"), newSheep.ch_trooper_progress));
 
 			}//if
 
@@ -779,7 +779,7 @@ using UnityEngine.Advertisements;
 				PlayerPrefs.SetInt("ch_blue_giant_progress", CM.ch_blue_giant_progress_max);
 
 			}else{
-				PlayerPrefs.SetInt("ch_blue_giant_progress", newSheep.ch_blue_giant_progress);
+				PlayerPrefs.SetInt("ch_blue_giant_progress", Mathf.Max(PlayerPrefs.GetInt("ch_blue_giant_progress"), newSheep.ch_blue_giant_progress));
 
 			}//if
 

@@ -121,6 +121,7 @@ namespace UnityEngine
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 		public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+		public static int Max(int a, int b) => a > b ? a : b;
 	}
 
 	public static class Random

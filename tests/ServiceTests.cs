@@ -65,7 +65,7 @@ public class ServiceTests
 		Assert.True(Until(() => UIS != old && UIS.gameStartFadeInCompleted, 60));
 		Assert.Equal(500, UIS.gemScore);
 		Assert.Equal((900, 1, 1), (PlayerPrefs.GetInt("high_score"), PlayerPrefs.GetInt("sheep_unlocked_black"), PlayerPrefs.GetInt("sheep_unlocked_spotty")));
-		Assert.Equal((150, 10), (PlayerPrefs.GetInt("ch_crate_hound_progress"), PlayerPrefs.GetInt("ch_trooper_progress")));
+		Assert.Equal((150, 25), (PlayerPrefs.GetInt("ch_crate_hound_progress"), PlayerPrefs.GetInt("ch_trooper_progress")));
 		Assert.Equal((0, "black", 1), (PlayerPrefs.GetInt("options_sound"), PlayerPrefs.GetString("sheep_color"), PlayerPrefs.GetInt("world_winter_selected")));
 		Assert.Equal("black", UIS.sheep.GetComponent<Renderer>().material.name);
 	}
