@@ -463,7 +463,7 @@ public class UI : MonoBehaviour {
         while( currentAmountUmbrella < duration){
             if( !gamePaused ){
                 currentAmountUmbrella += 10*Time.deltaTime;
-                loadingBarUmbrella.GetComponent<Image>().fillAmount = (float) currentAmountUmbrella/duration;
+                loadingBarUmbrella.GetComponent<Image>().fillAmount = currentAmountUmbrella/duration;
             }
             yield return null;
         }
@@ -479,7 +479,7 @@ public class UI : MonoBehaviour {
         while( currentAmountMagnet < duration){
             if( !gamePaused ){
                 currentAmountMagnet += 10*Time.deltaTime;
-                loadingBarMagnet.GetComponent<Image>().fillAmount = (float) currentAmountMagnet/duration;
+                loadingBarMagnet.GetComponent<Image>().fillAmount = currentAmountMagnet/duration;
             }
             yield return null;
         }
@@ -495,7 +495,7 @@ public class UI : MonoBehaviour {
         while( currentAmountWheelbarrow < duration){
             if( !gamePaused && !wheelbarrowPickupPaused ){
                 currentAmountWheelbarrow += 10*Time.deltaTime;
-                loadingBarWheelbarrow.GetComponent<Image>().fillAmount = (float) currentAmountWheelbarrow/duration;
+                loadingBarWheelbarrow.GetComponent<Image>().fillAmount = currentAmountWheelbarrow/duration;
             }
             yield return null;
         }
@@ -522,7 +522,7 @@ public class UI : MonoBehaviour {
         while( currentAmountAppleX2 < duration){
             if( !gamePaused ){
                 currentAmountAppleX2 += 10*Time.deltaTime;
-                loadingBarAppleX2.GetComponent<Image>().fillAmount = (float) currentAmountAppleX2/duration;
+                loadingBarAppleX2.GetComponent<Image>().fillAmount = currentAmountAppleX2/duration;
             }
             yield return null;
         }
@@ -681,7 +681,7 @@ public class UI : MonoBehaviour {
             PlayerPrefs.SetInt("options_sound", 1);
         }
         if( !PlayerPrefs.HasKey("options_swipe_sense") ){
-            PlayerPrefs.SetFloat("options_swipe_sense", (float)25 );
+            PlayerPrefs.SetFloat("options_swipe_sense", 25 );
         }
         if( !PlayerPrefs.HasKey("options_tutorial") ){
             PlayerPrefs.SetInt("options_tutorial", 1);

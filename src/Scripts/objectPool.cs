@@ -56,7 +56,7 @@ public class objectPool : MonoBehaviour {
 		starPool = new List<GameObject>();
 		for (int i=0; i<4;i++)
 		{
-			GameObject starObj = Instantiate(star,Vector3.zero, Quaternion.Euler(0f,0f,0f)) as GameObject;
+			GameObject starObj = Instantiate(star,Vector3.zero, Quaternion.Euler(0f,0f,0f));
 			starMat = starObj.transform.Find("starObj").gameObject.GetComponent<Renderer>().sharedMaterial;
 			starMat.SetColor("_TintColor", starRed);
 			starObj.SetActive(false);
@@ -66,7 +66,7 @@ public class objectPool : MonoBehaviour {
 		gemStarPool = new List<GameObject>();
 		for (int i=0; i<3;i++)
 		{
-			GameObject gemStarObj = Instantiate(gemStar,Vector3.zero, Quaternion.Euler(0f,0f,0f)) as GameObject;
+			GameObject gemStarObj = Instantiate(gemStar,Vector3.zero, Quaternion.Euler(0f,0f,0f));
 			gemStarObj.SetActive(false);
 			gemStarPool.Add(gemStarObj);
 		}
@@ -74,7 +74,7 @@ public class objectPool : MonoBehaviour {
 		frogSplashPool = new List<GameObject>();
 		for (int i=0; i<2;i++)
 		{
-			GameObject frogSplashObj = Instantiate(frogSplash,Vector3.zero, Quaternion.Euler(-90f,0f,0f)) as GameObject;
+			GameObject frogSplashObj = Instantiate(frogSplash,Vector3.zero, Quaternion.Euler(-90f,0f,0f));
 			frogSplashObj.SetActive(false);
 			frogSplashPool.Add(frogSplashObj);
 		}
@@ -82,7 +82,7 @@ public class objectPool : MonoBehaviour {
 		cratePool = new List<GameObject>();
 		for (int i=0; i<10;i++)
 		{
-			GameObject crateObj = Instantiate(crate,Vector3.zero, Quaternion.Euler(0f,0f,0f)) as GameObject;
+			GameObject crateObj = Instantiate(crate,Vector3.zero, Quaternion.Euler(0f,0f,0f));
 			crateObj.SetActive(false);
 			cratePool.Add(crateObj);
 		}
@@ -90,7 +90,7 @@ public class objectPool : MonoBehaviour {
 		applePool = new List<GameObject>();
 		for (int i=0; i<75;i++)
 		{
-			GameObject appleObj = Instantiate(apple,Vector3.zero, Quaternion.Euler(0f,0f,0f)) as GameObject;
+			GameObject appleObj = Instantiate(apple,Vector3.zero, Quaternion.Euler(0f,0f,0f));
 			appleObj.SetActive(false);
 			applePool.Add(appleObj);
 		}
@@ -98,7 +98,7 @@ public class objectPool : MonoBehaviour {
 		chickenPool = new List<GameObject>();
 		for (int i=0; i<10;i++)
 		{
-			GameObject chickenObj = Instantiate(chicken,Vector3.zero, Quaternion.Euler(0f,0f,0f)) as GameObject;
+			GameObject chickenObj = Instantiate(chicken,Vector3.zero, Quaternion.Euler(0f,0f,0f));
 			colorChicken(chickenObj);
 			chickenObj.SetActive(false);
 			chickenPool.Add(chickenObj);
@@ -107,7 +107,7 @@ public class objectPool : MonoBehaviour {
 		frogPool = new List<GameObject>();
 		for (int i=0; i<10;i++)
 		{
-			GameObject frogObj = Instantiate(frog,Vector3.zero, Quaternion.Euler(0f,0f,0f)) as GameObject;
+			GameObject frogObj = Instantiate(frog,Vector3.zero, Quaternion.Euler(0f,0f,0f));
 			frogObj.SetActive(false);
 			frogPool.Add(frogObj);
 		}
@@ -230,7 +230,7 @@ public class objectPool : MonoBehaviour {
 												   new Vector2(0.1875f, 0.000f) 
 												 };
 		Mesh prefab  = theChickenSME.sharedMesh;
-		Mesh newMesh = Instantiate(prefab) as Mesh;
+		Mesh newMesh = Instantiate(prefab);
 		theChickenSME.sharedMesh = newMesh;
 		
 		int vertLength = newMesh.vertices.Length;

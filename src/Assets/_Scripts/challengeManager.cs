@@ -92,7 +92,7 @@ public class challengeManager : MonoBehaviour {
 			challengeCanvas.GetComponent<CanvasGroup>().interactable = true;
 			closeAllPanels();
 
-			string theChallenge = (string)challengesUnlockedQ[0];
+			string theChallenge = challengesUnlockedQ[0];
 			GameObject thePanel = challengeCanvas.transform.Find (theChallenge + "Panel").gameObject;
 
 			thePanel.SetActive(true);
@@ -113,9 +113,9 @@ public class challengeManager : MonoBehaviour {
 		// check and update the scream challenge
 
 		int ch_screaming_eagle_progress = 0;
-		GameObject checkGO = (GameObject)screamingEagle.transform.Find ("checkBG").transform.Find ("check").gameObject;
-		Slider ch_screaming_eagle_progress_slider = (Slider)screamingEagle.transform.Find ("progressSlider").GetComponent<Slider>();
-		ch_screaming_eagle_progress_slider.maxValue = (float)ch_screaming_eagle_progress_max;
+		GameObject checkGO = screamingEagle.transform.Find ("checkBG").transform.Find ("check").gameObject;
+		Slider ch_screaming_eagle_progress_slider = screamingEagle.transform.Find ("progressSlider").GetComponent<Slider>();
+		ch_screaming_eagle_progress_slider.maxValue = ch_screaming_eagle_progress_max;
 
 		// load the saved progress
 		if (PlayerPrefs.HasKey ("ch_screaming_eagle_progress")) {
@@ -135,7 +135,7 @@ public class challengeManager : MonoBehaviour {
 		}
 
 		PlayerPrefs.SetInt ("ch_screaming_eagle_progress", ch_screaming_eagle_progress);
-		ch_screaming_eagle_progress_slider.value = (float)ch_screaming_eagle_progress;
+		ch_screaming_eagle_progress_slider.value = ch_screaming_eagle_progress;
 	}
 
 	public void increment_screaming_eagle() {
@@ -155,9 +155,9 @@ public class challengeManager : MonoBehaviour {
 		// check and update the hat challenge
 		
 		int ch_high_score_champ_progress = 0;
-		GameObject checkGO = (GameObject)highScoreChamp.transform.Find ("checkBG").transform.Find ("check").gameObject;
-		Slider ch_high_score_champ_progress_slider = (Slider)highScoreChamp.transform.Find ("progressSlider").GetComponent<Slider>();
-		ch_high_score_champ_progress_slider.maxValue = (float)ch_high_score_champ_progress_max;
+		GameObject checkGO = highScoreChamp.transform.Find ("checkBG").transform.Find ("check").gameObject;
+		Slider ch_high_score_champ_progress_slider = highScoreChamp.transform.Find ("progressSlider").GetComponent<Slider>();
+		ch_high_score_champ_progress_slider.maxValue = ch_high_score_champ_progress_max;
 		
 		// load the saved progress
 		if (PlayerPrefs.HasKey ("ch_high_score_champ_progress")) {
@@ -177,7 +177,7 @@ public class challengeManager : MonoBehaviour {
 		}
 		
 		PlayerPrefs.SetInt ("ch_high_score_champ_progress", ch_high_score_champ_progress);
-		ch_high_score_champ_progress_slider.value = (float)ch_high_score_champ_progress;
+		ch_high_score_champ_progress_slider.value = ch_high_score_champ_progress;
 	}
 	
 	public void increment_high_score_champ() {
@@ -197,9 +197,9 @@ public class challengeManager : MonoBehaviour {
 	private void loadAppleHappy() {
 		// check and update the hat challenge
 		int ch_apple_happy_progress = 0;
-		GameObject checkGO = (GameObject)appleHappy.transform.Find ("checkBG").transform.Find ("check").gameObject;
-		Slider ch_apple_happy_progress_slider = (Slider)appleHappy.transform.Find ("progressSlider").GetComponent<Slider>();
-		ch_apple_happy_progress_slider.maxValue = (float)ch_apple_happy_progress_max;
+		GameObject checkGO = appleHappy.transform.Find ("checkBG").transform.Find ("check").gameObject;
+		Slider ch_apple_happy_progress_slider = appleHappy.transform.Find ("progressSlider").GetComponent<Slider>();
+		ch_apple_happy_progress_slider.maxValue = ch_apple_happy_progress_max;
 		
 		// load the saved progress
 		ch_apple_happy_progress = PlayerPrefs.GetInt ("highest_apples_in_single_game");
@@ -210,11 +210,11 @@ public class challengeManager : MonoBehaviour {
 			theHat.updateHatStatus ();
 			
 			checkGO.SetActive(true);
-			ch_apple_happy_progress_slider.value = (float)ch_apple_happy_progress_max;
+			ch_apple_happy_progress_slider.value = ch_apple_happy_progress_max;
 		}
 		else {
 			checkGO.SetActive(false);
-			ch_apple_happy_progress_slider.value = (float)0;
+			ch_apple_happy_progress_slider.value = 0;
 		}
 	}
 	
@@ -233,9 +233,9 @@ public class challengeManager : MonoBehaviour {
 	private void loadGemHunter() {
 		// check and update the hat challenge
 		int ch_gem_hunter_progress = 0;
-		GameObject checkGO = (GameObject)gemHunter.transform.Find ("checkBG").transform.Find ("check").gameObject;
-		Slider ch_gem_hunter_progress_slider = (Slider)gemHunter.transform.Find ("progressSlider").GetComponent<Slider>();
-		ch_gem_hunter_progress_slider.maxValue = (float)ch_gem_hunter_progress_max;
+		GameObject checkGO = gemHunter.transform.Find ("checkBG").transform.Find ("check").gameObject;
+		Slider ch_gem_hunter_progress_slider = gemHunter.transform.Find ("progressSlider").GetComponent<Slider>();
+		ch_gem_hunter_progress_slider.maxValue = ch_gem_hunter_progress_max;
 		
 		// load the saved progress
 		ch_gem_hunter_progress = PlayerPrefs.GetInt ("highest_gems_in_single_game");
@@ -246,11 +246,11 @@ public class challengeManager : MonoBehaviour {
 			theHat.updateHatStatus ();
 			
 			checkGO.SetActive(true);
-			ch_gem_hunter_progress_slider.value = (float)ch_gem_hunter_progress_max;
+			ch_gem_hunter_progress_slider.value = ch_gem_hunter_progress_max;
 		}
 		else {
 			checkGO.SetActive(false);
-			ch_gem_hunter_progress_slider.value = (float)0;
+			ch_gem_hunter_progress_slider.value = 0;
 		}
 	}
 	
@@ -269,9 +269,9 @@ public class challengeManager : MonoBehaviour {
 		// check and update the sheep challenge
 		
 		int ch_crate_hound_progress = 0;
-		GameObject checkGO = (GameObject)crateHound.transform.Find ("checkBG").transform.Find ("check").gameObject;
-		Slider ch_crate_hound_progress_slider = (Slider)crateHound.transform.Find ("progressSlider").GetComponent<Slider>();
-		ch_crate_hound_progress_slider.maxValue = (float)ch_crate_hound_progress_max;
+		GameObject checkGO = crateHound.transform.Find ("checkBG").transform.Find ("check").gameObject;
+		Slider ch_crate_hound_progress_slider = crateHound.transform.Find ("progressSlider").GetComponent<Slider>();
+		ch_crate_hound_progress_slider.maxValue = ch_crate_hound_progress_max;
 		
 		// load the saved progress
 		if (PlayerPrefs.HasKey ("ch_crate_hound_progress")) {
@@ -290,7 +290,7 @@ public class challengeManager : MonoBehaviour {
 			checkGO.SetActive(false);
 		}
 		PlayerPrefs.SetInt ("ch_crate_hound_progress", ch_crate_hound_progress);
-		ch_crate_hound_progress_slider.value = (float)ch_crate_hound_progress;
+		ch_crate_hound_progress_slider.value = ch_crate_hound_progress;
 	}
 
 
@@ -313,9 +313,9 @@ public class challengeManager : MonoBehaviour {
 		// check and update the sheep challenge
 		
 		int ch_trooper_progress = 0;
-		GameObject checkGO = (GameObject)trooper.transform.Find ("checkBG").transform.Find ("check").gameObject;
-		Slider ch_trooper_progress_slider = (Slider)trooper.transform.Find ("progressSlider").GetComponent<Slider>();
-		ch_trooper_progress_slider.maxValue = (float)ch_trooper_progress_max;
+		GameObject checkGO = trooper.transform.Find ("checkBG").transform.Find ("check").gameObject;
+		Slider ch_trooper_progress_slider = trooper.transform.Find ("progressSlider").GetComponent<Slider>();
+		ch_trooper_progress_slider.maxValue = ch_trooper_progress_max;
 		
 		// load the saved progress
 		if (PlayerPrefs.HasKey ("ch_trooper_progress")) {
@@ -334,7 +334,7 @@ public class challengeManager : MonoBehaviour {
 			checkGO.SetActive(false);
 		}
 		PlayerPrefs.SetInt ("ch_trooper_progress", ch_trooper_progress);
-		ch_trooper_progress_slider.value = (float)ch_trooper_progress;
+		ch_trooper_progress_slider.value = ch_trooper_progress;
 	}
 
 	public void increment_trooper() {
@@ -354,9 +354,9 @@ public class challengeManager : MonoBehaviour {
 		// check and update the sheep challenge
 		
 		int ch_blue_giant_progress = 0;
-		GameObject checkGO = (GameObject)blueGiant.transform.Find ("checkBG").transform.Find ("check").gameObject;
-		Slider ch_blue_giant_progress_slider = (Slider)blueGiant.transform.Find ("progressSlider").GetComponent<Slider>();
-		ch_blue_giant_progress_slider.maxValue = (float)ch_blue_giant_progress_max;
+		GameObject checkGO = blueGiant.transform.Find ("checkBG").transform.Find ("check").gameObject;
+		Slider ch_blue_giant_progress_slider = blueGiant.transform.Find ("progressSlider").GetComponent<Slider>();
+		ch_blue_giant_progress_slider.maxValue = ch_blue_giant_progress_max;
 		
 		// load the saved progress
 		if (PlayerPrefs.HasKey ("ch_blue_giant_progress")) {
@@ -375,7 +375,7 @@ public class challengeManager : MonoBehaviour {
 			checkGO.SetActive(false);
 		}
 		PlayerPrefs.SetInt ("ch_blue_giant_progress", ch_blue_giant_progress);
-		ch_blue_giant_progress_slider.value = (float)ch_blue_giant_progress;
+		ch_blue_giant_progress_slider.value = ch_blue_giant_progress;
 	}
 	
 

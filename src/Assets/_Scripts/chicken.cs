@@ -23,9 +23,9 @@ public class chicken : MonoBehaviour {
 
 	void Awake () {
 		UIS = UI.uiScript;
-		chickenMC = (Animator)GetComponent <Animator>();
-		capsuleCollider = (CapsuleCollider)GetComponent <CapsuleCollider>();				// get the collider
-		sheep = (GameObject)GameObject.FindGameObjectWithTag ("Player");									// stores a reference to the sheep
+		chickenMC = GetComponent <Animator>();
+		capsuleCollider = GetComponent <CapsuleCollider>();				// get the collider
+		sheep = GameObject.FindGameObjectWithTag ("Player");									// stores a reference to the sheep
 		AS_chicken = GetComponent<AudioSource>();	
 
 		chickenObjOrigPOS = chickenObj.transform.localPosition;			// store this chickens original position

@@ -858,7 +858,7 @@ public class sheepController : MonoBehaviour {
         disableSheepRenderers();
 
         // instantiate death cloud and kill it 
-        GameObject deathClouds = (GameObject)Instantiate(deathCloudParticle, sheepPOS, Quaternion.identity);
+        GameObject deathClouds = Instantiate(deathCloudParticle, sheepPOS, Quaternion.identity);
         Destroy (deathClouds, 1.0f);
 
         // get analytic counter
