@@ -772,8 +772,7 @@ public class UI : MonoBehaviour {
 
 
         addAppleScore(0);
-        int temp = PlayerPrefs.GetInt("gem_count", 0);
-        addGemScore(temp);
+        addGemScore(PlayerPrefs.GetInt("gem_count", 0));
 
         enableKeyScripts();
     }
@@ -1310,7 +1309,6 @@ public class UI : MonoBehaviour {
         uiGameOverTipArr.Add("Set a new high score and George will receive a gift!");
         uiGameOverTipArr.Add("Complete challenges to open special unlock rewards!");
         uiGameOverTipArr.Add("Get a bonus gem for every "+appleToGemConversion+" apples George collects!");
-        string temp = uiGameOverTipArr[UnityEngine.Random.Range(0, uiGameOverTipArr.Count)];
-        uiGameOverTipTXT.text = temp;
+        uiGameOverTipTXT.text = uiGameOverTipArr[UnityEngine.Random.Range(0, uiGameOverTipArr.Count)];
     }
 }

@@ -27,8 +27,6 @@ public class innertube : MonoBehaviour {
 
 		vertLength = mesh.vertices.Length;
 
-		uvsOrig = new Vector2[vertLength];
-
 		uvsOrig = mesh.uv;
 	}
 
@@ -61,7 +59,6 @@ public class innertube : MonoBehaviour {
 		xOffset = uvList[UVidx].x;
 		yOffset = uvList[UVidx].y;
 
-		uvsNew = new Vector2[vertLength];
 		uvsNew = mesh.uv;
 
 		for (int i=0; i<vertLength; i++)

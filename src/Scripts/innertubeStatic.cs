@@ -27,8 +27,6 @@ public class innertubeStatic : MonoBehaviour {
 		
 		vertLength = mesh.vertices.Length;
 		
-		uvsOrig = new Vector2[vertLength];
-		
 		uvsOrig = mesh.uv;
 
 
@@ -38,7 +36,6 @@ public class innertubeStatic : MonoBehaviour {
 		xOffset = uvList[UVidx].x;
 		yOffset = uvList[UVidx].y;
 
-		uvsNew = new Vector2[vertLength];
 		uvsNew = mesh.uv;
 		
 		for (int i=0; i<vertLength; i++)

@@ -239,9 +239,7 @@ public class objectPool : MonoBehaviour {
 		float xOffset = uvList[UVidx].x;
 		float yOffset = uvList[UVidx].y;
 
-		Vector2[] uvsNew;
-		uvsNew = new Vector2[vertLength];
-		uvsNew = newMesh.uv;
+		Vector2[] uvsNew = newMesh.uv;
 		for (int i=0; i<vertLength; i++)
 		{
 			uvsNew[i].x += xOffset;

@@ -42,8 +42,7 @@ public class barn : MonoBehaviour {
 		//change barnBuilding UV on x co-ord
 		Mesh mesh = barnBuilding.GetComponent<MeshFilter>().mesh;
 		Vector3[] vertices = mesh.vertices;
-		Vector2[] uvs = new Vector2[vertices.Length];
-		uvs = mesh.uv;
+		Vector2[] uvs = mesh.uv;
 		for (int j = 0; j < vertices.Length; j++) {
 			uvs[j].x += shiftX;
 			uvs[j].y -= shiftY;
@@ -53,8 +52,7 @@ public class barn : MonoBehaviour {
 		//change barnDoor_L UV on x co-ord
 		Mesh mesh2 = barnDoorL.GetComponent<MeshFilter>().mesh;
 		Vector3[] vertices2 = mesh2.vertices;
-		Vector2[] uvs2 = new Vector2[vertices2.Length];
-		uvs2 = mesh2.uv;
+		Vector2[] uvs2 = mesh2.uv;
 		for (int j = 0; j < vertices2.Length; j++) {
 			uvs2[j].x += shiftX;
 			uvs2[j].y -= shiftY;
@@ -64,8 +62,7 @@ public class barn : MonoBehaviour {
 		//change barnDoor_R UV on x co-ord
 		Mesh mesh3 = barnDoorR.GetComponent<MeshFilter>().mesh;
 		Vector3[] vertices3 = mesh3.vertices;
-		Vector2[] uvs3 = new Vector2[vertices3.Length];
-		uvs3 = mesh3.uv;
+		Vector2[] uvs3 = mesh3.uv;
 		for (int j = 0; j < vertices3.Length; j++) {
 			uvs3[j].x += shiftX;
 			uvs3[j].y -= shiftY;
