@@ -100,7 +100,6 @@ public class sheepController : MonoBehaviour {
     float centerPOSx;   
     bool changingLanes;
   
-   static Dictionary< string , int > lc;
    private void Awake(){
        sheepControllerScript = this;
    }
