@@ -25,19 +25,19 @@ public class objectPool : MonoBehaviour {
 
 	public GameObject crate;
 	private List<GameObject> cratePool;
-	private int cratePoolPoolIDX;
+	private int cratePoolIDX;
 	
 	public GameObject apple;
 	private List<GameObject> applePool;
-	private int applePoolPoolIDX;
+	private int applePoolIDX;
 
 	public GameObject chicken;
 	private List<GameObject> chickenPool;
-	private int chickenPoolPoolIDX;
+	private int chickenPoolIDX;
 
 	public GameObject frog;
 	private List<GameObject> frogPool;
-	private int frogPoolPoolIDX;
+	private int frogPoolIDX;
 
 	private string currentStarColor = "red";
 	private Color32 starGreen = new Color32( 28,120, 44,255);
@@ -188,33 +188,33 @@ public class objectPool : MonoBehaviour {
 
 	public GameObject genCrate()
 	{
-		GameObject oneCrate = cratePool[cratePoolPoolIDX];
+		GameObject oneCrate = cratePool[cratePoolIDX];
 
-		cratePoolPoolIDX += 1;
-		if (cratePoolPoolIDX == cratePool.Count)
-		{cratePoolPoolIDX = 0;}
+		cratePoolIDX += 1;
+		if (cratePoolIDX == cratePool.Count)
+		{cratePoolIDX = 0;}
 
 		return oneCrate;
 	}
 
 	public GameObject genApple()
 	{
-		GameObject oneApple = applePool[applePoolPoolIDX];
+		GameObject oneApple = applePool[applePoolIDX];
 
-		applePoolPoolIDX += 1;
-		if (applePoolPoolIDX == applePool.Count)
-		{applePoolPoolIDX = 0;}
+		applePoolIDX += 1;
+		if (applePoolIDX == applePool.Count)
+		{applePoolIDX = 0;}
 		
 		return oneApple;
 	}
 
 	public GameObject genChicken()
 	{
-		GameObject oneChicken = chickenPool[chickenPoolPoolIDX];
+		GameObject oneChicken = chickenPool[chickenPoolIDX];
 
-		chickenPoolPoolIDX += 1;
-		if (chickenPoolPoolIDX == chickenPool.Count)
-		{chickenPoolPoolIDX = 0;}
+		chickenPoolIDX += 1;
+		if (chickenPoolIDX == chickenPool.Count)
+		{chickenPoolIDX = 0;}
 		
 		return oneChicken;
 	}
@@ -256,11 +256,11 @@ public class objectPool : MonoBehaviour {
 
 	public GameObject genFrog()
 	{
-		GameObject oneFrog = frogPool[frogPoolPoolIDX];
+		GameObject oneFrog = frogPool[frogPoolIDX];
 		
-		frogPoolPoolIDX += 1;
-		if (frogPoolPoolIDX == frogPool.Count)
-		{frogPoolPoolIDX = 0;}
+		frogPoolIDX += 1;
+		if (frogPoolIDX == frogPool.Count)
+		{frogPoolIDX = 0;}
 		
 		return oneFrog;
 	}
