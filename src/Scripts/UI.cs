@@ -870,7 +870,7 @@ public class UI : MonoBehaviour {
     }
 
     public void loadSheepToob(string theToob){
-        innertube.GetComponent<innertube>().colorInntertube(theToob);
+        innertube.GetComponent<innertube>().colorInnertube(theToob);
 
         for (int i=0;i<sheepToobChecks.Length;i++){
             if( sheepToobChecks[i].gameObject.name == theToob+"Check"){

@@ -30,7 +30,7 @@ public class innertube : MonoBehaviour {
 		uvsOrig = mesh.uv;
 	}
 
-	public void colorInntertube(string theToob)
+	public void colorInnertube(string theToob)
 	{
 
 		mesh.uv = uvsOrig;
