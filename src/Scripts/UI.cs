@@ -206,30 +206,30 @@ public class UI : MonoBehaviour {
                 PlayerPrefs.SetInt("world_fall_selected", 1);
             }
 
-            List<string> tempseasonarr = new List<string>();
+            List<string> selectedSeasons = new List<string>();
             if( PlayerPrefs.GetInt("world_summer_selected") == 1){
-                tempseasonarr.Add("summer");
+                selectedSeasons.Add("summer");
             }
             if( PlayerPrefs.GetInt("world_fall_selected") == 1){
-                tempseasonarr.Add("fall");
+                selectedSeasons.Add("fall");
             }
             if( PlayerPrefs.HasKey("world_unlocked_winter") ){
                 if( PlayerPrefs.GetInt("world_winter_selected") == 1){
-                    tempseasonarr.Add("winter");
+                    selectedSeasons.Add("winter");
                 }
             }
             if( PlayerPrefs.HasKey("world_unlocked_sugar_rush") ){
                 if( PlayerPrefs.GetInt("world_sugar_rush_selected") == 1){
-                    tempseasonarr.Add("sugar_rush");
+                    selectedSeasons.Add("sugar_rush");
                 }
             }
 
-            if( tempseasonarr.Count == 0){
+            if( selectedSeasons.Count == 0){
                 PlayerPrefs.SetInt("world_summer_selected", 1);
-                tempseasonarr.Add("summer");
+                selectedSeasons.Add("summer");
                 season = "summer";
             }else{
-                season = tempseasonarr[UnityEngine.Random.Range(0, tempseasonarr.Count)];
+                season = selectedSeasons[UnityEngine.Random.Range(0, selectedSeasons.Count)];
             }
         }
 

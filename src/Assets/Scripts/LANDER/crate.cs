@@ -66,9 +66,9 @@ public class crate : MonoBehaviour {
         transform.rotation = Quaternion.identity;
         Vector3 shadowPOS = crateShadow.transform.localPosition;
         if(randomRotate && Random.Range(1,3) == 1){
-            Vector3 rend = transform.eulerAngles;
-            rend.y = -45.0F;
-            transform.eulerAngles = rend;
+            Vector3 euler = transform.eulerAngles;
+            euler.y = -45.0F;
+            transform.eulerAngles = euler;
 
             shadowPOS.x = -0.041F;
             shadowPOS.z = 0.365F;

@@ -39,9 +39,9 @@ public class frog : MonoBehaviour {
             disToSheepThreshold = Random.Range(7.0F,10.0F);
         }
         if(randomRotateFrog){
-            Vector3 rend = transform.eulerAngles;
-            rend.y = Random.Range(0.0F,360.0F);
-            transform.eulerAngles = rend;
+            Vector3 euler = transform.eulerAngles;
+            euler.y = Random.Range(0.0F,360.0F);
+            transform.eulerAngles = euler;
         }
         StartCoroutine(jumpFrogInit());
     }

@@ -7,16 +7,16 @@ public class configRandomRotation : MonoBehaviour {
   public bool z;
 
   void Awake(){
-    Vector3 rend = transform.eulerAngles;
+    Vector3 euler = transform.eulerAngles;
     if(x){
-      rend.x = Random.Range(0.0F,360.0F);
+      euler.x = Random.Range(0.0F,360.0F);
     }
     if(y){
-      rend.y = Random.Range(0.0F,360.0F);
+      euler.y = Random.Range(0.0F,360.0F);
     }
     if(z){
-      rend.z = Random.Range(0.0F,360.0F);
+      euler.z = Random.Range(0.0F,360.0F);
     }
-    transform.eulerAngles = rend;
+    transform.eulerAngles = euler;
   }
 }

@@ -68,13 +68,13 @@ public class classWorld : MonoBehaviour {
     //toggles the world selected state on -> off
     public void toggleWorld(string world){
         if(PlayerPrefs.GetInt("world_"+world+"_selected") == 1){
-            int num_ws = 0;
-            if(PlayerPrefs.GetInt("world_summer_selected") == 1) num_ws++;
-            if(PlayerPrefs.GetInt("world_fall_selected") == 1) num_ws++;
-            if(PlayerPrefs.HasKey("world_unlocked_winter") && PlayerPrefs.GetInt("world_winter_selected") == 1) num_ws++;
-            if(PlayerPrefs.HasKey("world_unlocked_sugar_rush") && PlayerPrefs.GetInt("world_sugar_rush_selected") == 1) num_ws++;
+            int selectedWorlds = 0;
+            if(PlayerPrefs.GetInt("world_summer_selected") == 1) selectedWorlds++;
+            if(PlayerPrefs.GetInt("world_fall_selected") == 1) selectedWorlds++;
+            if(PlayerPrefs.HasKey("world_unlocked_winter") && PlayerPrefs.GetInt("world_winter_selected") == 1) selectedWorlds++;
+            if(PlayerPrefs.HasKey("world_unlocked_sugar_rush") && PlayerPrefs.GetInt("world_sugar_rush_selected") == 1) selectedWorlds++;
             //make sure at least one world selected
-            if(num_ws > 1){
+            if(selectedWorlds > 1){
                 PlayerPrefs.SetInt("world_"+world+"_selected", 0);
                 iconCheck.SetActive(false);
             }
