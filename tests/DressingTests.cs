@@ -4,7 +4,7 @@ using VacuumShaders.CurvedWorld;
 using Xunit;
 using static Play;
 
-// J6 platform dressing
+// platform dressing
 public class DressingTests
 {
 	static readonly float[] Lanes = { -1.5f, 0f, 1.5f };

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// J12 game over and restart, J13 high-score gift, J14 challenges
+// game over and restart, high-score gift, challenges
 public class MenuTests
 {
 	static readonly string[] Barrels = { "reward_1", "barrels_1", "water_1" };

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J5 endless platforms
+// endless platforms
 public class PlatformTests
 {
 	static float RootZ(string scene) => GameObject.Find(scene).transform.position.z;

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J7 apples, J8 gems and crates, J9 pick-ups, J10 hazards and death
+// apples, gems and crates, pick-ups, hazards and death
 public class PlayTests
 {
 	static readonly string[] Reward = { "reward_1", "water_1" };

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J3 tutorial, J4 running and controls
+// tutorial, running and controls
 public class RunTests
 {
 	[Fact]

@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 using Xunit;
 using static Play;
 
-// J17 rewarded ad, J18 cloud save and load, J19 quit and background, J20 sound
+// rewarded ad, cloud save and load, quit and background, sound
 public class ServiceTests
 {
 	static readonly string[] Barrels = { "reward_1", "barrels_1", "water_1" };

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J15 unlocks, J16 pause, resume and options
+// unlocks, pause, resume and options
 public class ShopTests
 {
 	static float Offset(GameObject part) => part.GetComponent<MeshFilter>().sharedMesh.uv[0].x;

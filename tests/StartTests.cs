@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// J1 loading screen, J2 game start
+// loading screen, game start
 public class StartTests
 {
 	[Fact]

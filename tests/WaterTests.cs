@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J11 water and the dock
+// water and the dock
 public class WaterTests
 {
 	[Fact]
