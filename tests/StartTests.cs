@@ -16,7 +16,7 @@ public class StartTests
 		Assert.Null(bar);
 		Do("click playButton");
 		Assert.False(Find("playButton"));
-		Assert.True(Until(() => Find("loadingBar") && Find("loadingBar").GetComponent<Slider>().value >= 0.9f, 10));
+		Assert.True(Until(() => Find("loadingBar") && Find("loadingBar").GetComponent<Slider>().value == 1f, 10));
 		Assert.True(Until(() => Engine.loadedScenes.Contains("game"), 40));
 		Assert.DoesNotContain("start", Engine.loadedScenes);
 	}

@@ -72,13 +72,14 @@ public class start : MonoBehaviour {
 
         while (!doneLoading){
 
+            loadingBar.value = async.progress;
+
             if (async.progress >= 0.9f)
             {
                 loadingBar.value = 1;
                 doneLoading = true;
             }
 
-            loadingBar.value = async.progress;
             yield return null;
 
         }
