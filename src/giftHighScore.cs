@@ -62,6 +62,7 @@ public class giftHighScore : MonoBehaviour {
 	public void openGiftCrate(){
 
 		crateAC.SetBool("openRewardCrate", true);
+		giftTriggered = true;
 
 		//50% chance of the reward being gems or apples
 		if (UnityEngine.Random.Range(1, 3) == 1) {

@@ -53,6 +53,9 @@ public class MenuTests
 		var title = Find("giftTitle").GetComponent<Text>().text;
 		Assert.EndsWith("Apples!", title);
 		Assert.InRange(UIS.appleScore - apples, 500, 1000);
+		var turned = Find("giftCrate").transform.rotation;
+		Do("frames 10");
+		Assert.Equal(turned, Find("giftCrate").transform.rotation);
 		Do("click giftContinueButton");
 		Assert.Equal(new[] { "blueGiant", "crateHound" }, challengeManager.CM.challengesUnlockedQ);
 		Assert.Contains("panels: blueGiantPanel", Do("show"));
