@@ -49,7 +49,7 @@ using UnityEngine.Advertisements;
 
             //This clears out the UI text for the current log-in status and method we're using.
 			statusTXT.text = string.Empty;
-			gameRestartLoadingBar.gameObject.SetActive(true);
+			gameRestartLoadingBar.gameObject.SetActive(false);
 
 			gameStart = DateTime.Now;
 
