@@ -204,6 +204,8 @@ using UnityEngine.Advertisements;
 			if(status == SavedGameRequestStatus.Success){
 				//If we saved the file successfully, we change the status text to show this method ran just fine.
 				statusTXT.text = "Saved!";
+				//The time played so far is in the cloud now, so count on from here.
+				gameStart = DateTime.Now;
 			}else{
 				//We failed in the slightest, and we show this with a message.
 				statusTXT.text = "Error saving game.";

@@ -55,8 +55,14 @@ public class ServiceTests
 		Host.Boot(Prefs("gem_count\tint\t300", "high_score\tint\t900", "sheep_unlocked_black\tint\t1", "sheep_color\tstring\tblack",
 			"options_sound\tint\t0", "ch_crate_hound_progress\tint\t400", "ch_trooper_progress\tint\t10", "world_unlocked_winter\tint\t1", "world_winter_selected\tint\t1"), cloud);
 		Do("click playButton", "frames 60", "click tutorialClose1");
+		System.Threading.Thread.Sleep(300);
 		Do("click pauseButton", "click cloudButton", "click cloudSaveButton");
 		Assert.Contains("cloudStatusTXT=Saved!", Do("show"));
+		// a second save adds only the time played since the first
+		TimeSpan Played() => TimeSpan.Parse(File.ReadAllLines(Path.Combine(cloud, "GESautoSave.meta"))[0]);
+		var played = Played();
+		Do("click cloudSaveButton");
+		Assert.InRange(Played() - played, TimeSpan.Zero, TimeSpan.FromMilliseconds(300));
 
 		Host.Boot(Prefs("gem_count\tint\t500", "high_score\tint\t100", "sheep_unlocked_spotty\tint\t1", "ch_trooper_progress\tint\t25"), cloud);
 		Do("click playButton", "frames 60", "click tutorialClose1");
