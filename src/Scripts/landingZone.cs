@@ -44,10 +44,9 @@ public class landingZone : MonoBehaviour {
 		{
 			if (SC.hasUmbrella == true)
 			{
-				gemsSprung = true;
-
 				if (other.gameObject.tag == "Player")
 				{
+					gemsSprung = true;
 					gem1.GetComponent<gemLandingZone>().gemThrow();
 					gem2.GetComponent<gemLandingZone>().gemThrow();
 					UI.uiScript.redXsLandedOn++;

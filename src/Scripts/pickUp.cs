@@ -39,9 +39,9 @@ public class pickUp : MonoBehaviour {
 	{
 		if (pickUpSprung == false)
 		{
-			pickUpSprung = true;
 			if (other.gameObject.tag == "Player")
 			{
+				pickUpSprung = true;
 
 				audioManager.AM.playSound("pickup");
 				UIS.launchPickUp(pickUpType.ToString(),pickUpTime);

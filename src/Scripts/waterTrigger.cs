@@ -16,8 +16,8 @@ public class waterTrigger : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 
 		if(!waterAdjusted){
-			waterAdjusted = true;
 			if(other.gameObject.tag == "Player"){
+				waterAdjusted = true;
 				//jump off the dock
 				if(dockEnd){
 					SC.doAerialJump = true;

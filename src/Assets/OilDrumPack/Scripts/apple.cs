@@ -151,8 +151,8 @@ public class apple : MonoBehaviour {
 		int theApplePlusScore = 1;
 
 		if(!appleSprung){
-			appleSprung = true;
 			if(other.gameObject.tag == "Player"){
+				appleSprung = true;
 
 				audioManager.AM.playSound("apple");
 

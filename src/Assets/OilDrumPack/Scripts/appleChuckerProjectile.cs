@@ -68,8 +68,8 @@ public class appleChuckerProjectile : MonoBehaviour {
 		int theApplePlusScore = 1;
 		
 		if(!projectileSprung){
-			projectileSprung = true;
 			if(other.gameObject.tag == "Player"){
+				projectileSprung = true;
 				if(!isGem){
 					audioManager.AM.playSound("apple");
 

@@ -19,8 +19,8 @@ public class cameraAdjust : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		
 		if(!cameraAdjusted){
-			cameraAdjusted = true;
 			if(other.gameObject.tag == "Player"){
+				cameraAdjusted = true;
 				if(lowerCam){
 					CS.lowerCam = true;
 				}else{

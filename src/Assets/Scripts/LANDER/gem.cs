@@ -42,8 +42,8 @@ public class gem : MonoBehaviour {
 
     void OnTriggerEnter ( Collider other ){
         if(!gemSprung){
-            gemSprung = true;
             if(other.gameObject.tag == "Player"){
+                gemSprung = true;
                 //play collect gem audio
                 audioManager.AM.playSound("gem");
 

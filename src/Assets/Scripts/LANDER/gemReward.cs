@@ -24,8 +24,8 @@ public class gemReward : MonoBehaviour {
 
 	void OnTriggerEnter ( Collider other ){
 		if(!gemSprung){
-			gemSprung = true;
 			if(other.gameObject.tag == "Player"){
+				gemSprung = true;
 				//hide the reward gem and stop its animation
 				gemRend.enabled = false;
 				gemMC.enabled = false;

@@ -39,10 +39,9 @@ public class turtle : MonoBehaviour {
 
         if (turtleOut == true){ return; }
 
-        turtleOut = true;
-
         if (other.gameObject.tag == "Player")
         {
+            turtleOut = true;
             turtleAC.SetBool("turtle_rise", true);
             StartCoroutine(playRipple());
         }
