@@ -82,7 +82,9 @@ public static class Host
 				default: return "unknown command: " + p[0];
 			}
 		}
-		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+		// a command's own arguments are wrong; an error in the game, under the engine, goes on
+		catch (Exception e) when ((e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) &&
+			!new System.Diagnostics.StackTrace(e).GetFrames().Any(f => f.GetMethod()?.DeclaringType?.Assembly == typeof(Engine).Assembly))
 		{
 			return "usage: frames N | key w|a|s|d | swipe up|down|left|right | click NAME | set NAME VALUE | show | prefs | background | quit";
 		}
